@@ -1,0 +1,179 @@
+using DataLayer;
+using Domain.Dtos;
+using DataLayer.Repositorys.Interfaces;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using Newtonsoft.Json;
+using RennoTro.Utils;
+using System.Net;
+
+namespace RennoTro.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    public class ReferenceAgaintsController : Controller
+    {
+        private readonly RemissionContext _context;
+        public ApiResponse _response;
+        private readonly IReferenceAgaintsRepository _referenceAgaintsRepository;
+        private readonly IHttpTokenService _tokenService;
+
+        public ReferenceAgaintsController(RemissionContext context, IReferenceAgaintsRepository referenceAgaintsRepository, IHttpTokenService tokenService)
+        {
+            _tokenService = tokenService;
+            _context = context;
+            _referenceAgaintsRepository = referenceAgaintsRepository;
+            this._response = new ApiResponse();
+           
+        }
+
+        // POST: api/ReferenceAgaints/Guardar
+        [HttpPost]
+        [Route("Guardar")]
+        [ProducesResponseType(200)]
+        [ProducesResponseType(400)]
+        [ProducesResponseType(500)]
+        public async Task<ActionResult> Guardar(SaveReferenceAgaints reference)
+        {
+            try
+            {
+                Int64 UsuarioId = _tokenService.ObtenerUsuarioID();
+                await _referenceAgaintsRepository.SaveReference(UsuarioId,reference);
+                this._response.msg = "";
+                this._response.IsExitoso = true;
+                this._response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("ReferencesPending")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesPending()
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.GetAllReferencePending();
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("ReferenceById")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesById(long Id)
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.GetReferenceById(Id);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("References")]
+        public async Task<ActionResult<ApiResponse>> GetReferences(int page = 1, int rows = 10,string searchTerm = "")
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.GetAllReference(page, rows, searchTerm);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+
+
+        [HttpPost]
+        [Route("ValidateRef")]
+        public async Task<ActionResult<ApiResponse>> GetValidateRef(SaveReferenceAgaints reference)
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.ValidateREF(reference);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpPost]
+        [Route("ReferencesReport")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesReport(ReportFiltersReferences filters)
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.GetAllReferencesReport(filters);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpPost]
+        [Route("ExportAllReferencesReport")]
+        public async Task<ActionResult<ApiResponse>> ExportAllReferencesReport(ReportFiltersReferences filters)
+        {
+            try
+            {
+                var user = await _referenceAgaintsRepository.ExportAllReferencesReport(filters);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+    }
+}

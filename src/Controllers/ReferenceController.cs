@@ -1,0 +1,181 @@
+using DataLayer;
+using Domain.Dtos;
+using DataLayer.Repositorys.Interfaces;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using Newtonsoft.Json;
+using RennoTro.Utils;
+using System.Net;
+using Microsoft.AspNetCore.Authorization;
+
+namespace RennoTro.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    [Authorize]
+    public class ReferenceController : Controller
+    {
+        private readonly RemissionContext _context;
+        public ApiResponse _response;
+        private readonly IReferenceRepository _referenceRepository;
+        private readonly IHttpTokenService _tokenService;
+
+        public ReferenceController(RemissionContext context, IReferenceRepository referenceRepository, IHttpTokenService tokenService)
+        {
+            _tokenService = tokenService;
+            _context = context;
+            _referenceRepository = referenceRepository;
+            this._response = new ApiResponse();
+           
+        }
+
+        // POST: api/Reference/Guardar
+        [HttpPost]
+        [Route("Guardar")]
+        [ProducesResponseType(200)]
+        [ProducesResponseType(400)]
+        [ProducesResponseType(500)]
+        public async Task<ActionResult> Guardar(SaveReference reference)
+        {
+            try
+            {
+                Int64 UsuarioId = _tokenService.ObtenerUsuarioID();
+                await _referenceRepository.SaveReference(UsuarioId,reference);
+                this._response.msg = "";
+                this._response.IsExitoso = true;
+                this._response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("ReferencesPending")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesPending()
+        {
+            try
+            {
+                var user = await _referenceRepository.GetAllReferencePending();
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("ReferenceById")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesById( long Id)
+        {
+            try
+            {
+                var user = await _referenceRepository.GetReferenceById(Id);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpGet]
+        [Route("References")]
+        public async Task<ActionResult<ApiResponse>> GetReferences(int page = 1, int rows = 10,string searchTerm = "")
+        {
+            try
+            {
+                var user = await _referenceRepository.GetAllReference(page, rows, searchTerm);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+
+
+        [HttpPost]
+        [Route("ValidateRef")]
+        public async Task<ActionResult<ApiResponse>> GetValidateRef(SaveReference reference)
+        {
+            try
+            {
+                var user = await _referenceRepository.ValidateREF(reference);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpPost]
+        [Route("ReferencesReport")]
+        public async Task<ActionResult<ApiResponse>> GetReferencesReport(ReportFiltersReferences filters)
+        {
+            try
+            {
+                var user = await _referenceRepository.GetAllReferencesReport(filters);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+        [HttpPost]
+        [Route("ExportAllReferencesReport")]
+        public async Task<ActionResult<ApiResponse>> ExportAllReferencesReport(ReportFiltersReferences filters)
+        {
+            try
+            {
+                var user = await _referenceRepository.ExportAllReferencesReport(filters);
+                _response.data = user;
+                _response.msg = "";
+                _response.statusCode = HttpStatusCode.OK;
+                return Ok(_response);
+            }
+            catch (Exception ex)
+            {
+                this._response.IsExitoso = false;
+                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                return BadRequest(_response);
+            }
+        }
+
+    }
+}
