@@ -1,0 +1,9 @@
+using Domain.Models;
+
+namespace DataLayer.Repositorys.Interfaces
+{
+    public interface IPermissionRepository
+    {
+        List<Permission> GetAll();
+    }
+}

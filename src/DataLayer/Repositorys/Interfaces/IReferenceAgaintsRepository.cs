@@ -1,0 +1,9 @@
+using Domain.Dtos;
+using Domain.Models;
+
+namespace DataLayer.Repositorys.Interfaces
+{
+    public interface IReferenceAgaintsRepository : IReferenceRepositoryBase<ReferenceAgaints, SaveReferenceAgaints>
+    {
+    }
+}

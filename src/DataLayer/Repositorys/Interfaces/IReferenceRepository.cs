@@ -1,0 +1,9 @@
+using Domain.Dtos;
+using Domain.Models;
+
+namespace DataLayer.Repositorys.Interfaces
+{
+    public interface IReferenceRepository : IReferenceRepositoryBase<Reference, SaveReference>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Domain.Dtos
+{
+    public class saveGeneral
+    {
+        public string model { get; set; }
+        public string jsonData { get; set; }
+    }
+}

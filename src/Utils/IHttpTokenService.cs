@@ -1,0 +1,7 @@
+namespace RennoTro.Utils
+{
+    public interface IHttpTokenService
+    {
+        long ObtenerUsuarioID();
+    }
+}

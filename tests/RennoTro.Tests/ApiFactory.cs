@@ -1,0 +1,96 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+using DataLayer;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+using MySqlConnector;
+
+namespace RennoTro.Tests
+{
+    /// <summary>
+    /// The program on a database of its own, remission_test, dropped once per run; the program's
+    /// start creates it again.
+    /// </summary>
+    public class ApiFactory : WebApplicationFactory<Program>
+    {
+        private readonly IConfiguration _settings = new ConfigurationBuilder().AddJsonFile("appsettings.json").Build();
+        private readonly string _connection;
+
+        public ApiFactory()
+        {
+            var connection = new MySqlConnectionStringBuilder(_settings.GetConnectionString("DefaultConnection"));
+            connection.Database += "_test";
+            _connection = connection.ConnectionString;
+            using var context = new RemissionContext(new DbContextOptionsBuilder<RemissionContext>()
+                .UseMySql(_connection, ServerVersion.Parse("10.11-mariadb")).Options);
+            context.Database.EnsureDeleted();
+        }
+
+        protected override void ConfigureWebHost(IWebHostBuilder builder)
+        {
+            builder.UseSetting("ConnectionStrings:DefaultConnection", _connection);
+        }
+
+        public string Token(long userId, string key = null, int hours = 1)
+        {
+            return new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
+            {
+                Claims = new Dictionary<string, object> { ["id"] = userId.ToString() },
+                NotBefore = DateTime.UtcNow.AddHours(-2),
+                Expires = DateTime.UtcNow.AddHours(hours),
+                SigningCredentials = new SigningCredentials(
+                    new SymmetricSecurityKey(Encoding.UTF8.GetBytes(key ?? _settings["Jwt:Key"])), SecurityAlgorithms.HmacSha256)
+            });
+        }
+
+        public HttpClient Client(long userId = 7)
+        {
+            var client = CreateClient();
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token(userId));
+            return client;
+        }
+
+        public static async Task<JsonElement> Json(Task<HttpResponseMessage> request)
+        {
+            return await (await request).Content.ReadFromJsonAsync<JsonElement>();
+        }
+
+        public static Task<JsonElement> Post(HttpClient client, string url, object body)
+        {
+            return Json(client.PostAsJsonAsync(url, body));
+        }
+
+        /// <summary>Saves a catalog entry through api/Params/Save and returns its id.</summary>
+        public static async Task<long> SaveCatalog(HttpClient client, string model, string name, long id = 0)
+        {
+            var jsonData = JsonSerializer.Serialize(new { id, name, code = name, short_name = name });
+            await Post(client, "api/Params/Save", new { model, jsonData });
+            var page = await Json(client.GetAsync($"api/Params/getAll?model={model}&searchTerm={name}"));
+            return page.GetProperty("data")[0].GetProperty("id").GetInt64();
+        }
+
+        public static async Task AssertBadRequest(Task<HttpResponseMessage> request)
+        {
+            var response = await request;
+            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+            Assert.False((await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("isExitoso").GetBoolean());
+        }
+
+        public static string Unique()
+        {
+            return Guid.NewGuid().ToString("N")[..10];
+        }
+    }
+
+    [CollectionDefinition("api")]
+    public class ApiCollection : ICollectionFixture<ApiFactory>
+    {
+    }
+}
