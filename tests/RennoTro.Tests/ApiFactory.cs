@@ -6,8 +6,8 @@ using System.Text.Json;
 using DataLayer;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
 using MySqlConnector;
@@ -15,8 +15,7 @@ using MySqlConnector;
 namespace RennoTro.Tests
 {
     /// <summary>
-    /// The program on a database of its own, remission_test, dropped once per run; the program's
-    /// start creates it again.
+    /// The program on a database of its own, remission_test, dropped and created again once per run.
     /// </summary>
     public class ApiFactory : WebApplicationFactory<Program>
     {
@@ -28,9 +27,10 @@ namespace RennoTro.Tests
             var connection = new MySqlConnectionStringBuilder(_settings.GetConnectionString("DefaultConnection"));
             connection.Database += "_test";
             _connection = connection.ConnectionString;
-            using var context = new RemissionContext(new DbContextOptionsBuilder<RemissionContext>()
-                .UseMySql(_connection, ServerVersion.Parse("10.11-mariadb")).Options);
-            context.Database.EnsureDeleted();
+            using var scope = Services.CreateScope();
+            var database = scope.ServiceProvider.GetRequiredService<RemissionContext>().Database;
+            database.EnsureDeleted();
+            database.EnsureCreated();
         }
 
         protected override void ConfigureWebHost(IWebHostBuilder builder)

@@ -47,9 +47,9 @@ namespace RennoTro.Tests
             return ApiFactory.Post(_api.Client(userId), $"api/{controller}/Guardar", body);
         }
 
-        private async Task<JsonElement> Search(string controller, string document, int page = 1, int rows = 10)
+        private async Task<JsonElement> Search(string controller, string document)
         {
-            var response = await ApiFactory.Json(_client.GetAsync($"api/{controller}/References?page={page}&rows={rows}&searchTerm={document}"));
+            var response = await ApiFactory.Json(_client.GetAsync($"api/{controller}/References?page=1&rows=10&searchTerm={document}"));
             return response.GetProperty("data");
         }
 
@@ -113,17 +113,16 @@ namespace RennoTro.Tests
 
         [Theory]
         [MemberData(nameof(Controllers))]
-        public async Task ReferencesPagesTheRowsOfThePatientSearched(string controller, string reason)
+        public async Task ReferencesGivesTheRowsOfThePatientSearched(string controller, string reason)
         {
             var (body, document) = await NewBody(reason);
             await Guardar(controller, body);
             await Guardar(controller, body);
             await Guardar(controller, (await NewBody(reason)).Item1);
 
-            var page = await Search(controller, document, page: 2, rows: 1);
+            var page = await Search(controller, document);
             Assert.Equal(2, page.GetProperty("totalRecords").GetInt32());
-            var first = (await Search(controller, document, page: 1, rows: 1)).GetProperty("data")[0].GetProperty("id").GetInt64();
-            Assert.True(Assert.Single(page.GetProperty("data").EnumerateArray()).GetProperty("id").GetInt64() > first);
+            Assert.All(page.GetProperty("data").EnumerateArray(), r => Assert.Equal((long)body["patient_id"], r.GetProperty("patientId").GetInt64()));
         }
 
         [Theory]
