@@ -37,7 +37,7 @@ namespace RennoTro.Controllers
 
         /// <summary>
         /// Body carries a model name and the entry as a JSON string. An unrecognised model name
-        /// matches no case, so nothing is saved and 200 with IsExitoso true is still returned.
+        /// matches no case, so nothing is saved and 400 with IsExitoso false is returned.
         /// </summary>
         [HttpPost("Save")]
         public async Task<IActionResult> Save([FromBody] saveGeneral info)
@@ -160,6 +160,10 @@ namespace RennoTro.Controllers
                                      });
 
                         break;
+                    default:
+                        _response.IsExitoso = false;
+                        _response.ErrorMenssages = new() { $"Unknown model '{model}'." };
+                        return BadRequest(_response);
 
                 }
 
@@ -171,12 +175,11 @@ namespace RennoTro.Controllers
 
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 _response.IsExitoso = false;
-                // On error the client gets the full exception text, including the stack trace,
-                // inside a 400 response.
-                _response.ErrorMenssages = new() { ex.ToString() };
+                // On error the client gets a 400 response without the exception's details.
+                _response.ErrorMenssages = new() { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -238,10 +241,10 @@ namespace RennoTro.Controllers
 
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 _response.IsExitoso = false;
-                _response.ErrorMenssages = new() { ex.ToString() };
+                _response.ErrorMenssages = new() { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -323,10 +326,10 @@ namespace RennoTro.Controllers
 
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 _response.IsExitoso = false;
-                _response.ErrorMenssages = new() { ex.ToString() };
+                _response.ErrorMenssages = new() { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }

@@ -45,10 +45,10 @@ namespace RennoTro.Controllers
                 this._response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -65,10 +65,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -85,10 +85,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }

@@ -39,10 +39,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }

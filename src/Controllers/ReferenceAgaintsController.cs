@@ -7,11 +7,13 @@ using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using RennoTro.Utils;
 using System.Net;
+using Microsoft.AspNetCore.Authorization;
 
 namespace RennoTro.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
+    [Authorize]
     public class ReferenceAgaintsController : Controller
     {
         private readonly RemissionContext _context;
@@ -45,10 +47,10 @@ namespace RennoTro.Controllers
                 this._response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -65,10 +67,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -85,10 +87,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -105,10 +107,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -127,10 +129,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -147,10 +149,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -167,10 +169,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }

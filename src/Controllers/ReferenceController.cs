@@ -47,10 +47,10 @@ namespace RennoTro.Controllers
                 this._response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -67,10 +67,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -87,10 +87,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -107,10 +107,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -129,10 +129,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -149,10 +149,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }
@@ -169,10 +169,10 @@ namespace RennoTro.Controllers
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this._response.IsExitoso = false;
-                this._response.ErrorMenssages = new List<string> { ex.ToString() };
+                this._response.ErrorMenssages = new List<string> { "The request could not be processed." };
                 return BadRequest(_response);
             }
         }

@@ -80,7 +80,9 @@ namespace RennoTro.Tests
         {
             var response = await request;
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
-            Assert.False((await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("isExitoso").GetBoolean());
+            var body = await response.Content.ReadFromJsonAsync<JsonElement>();
+            Assert.False(body.GetProperty("isExitoso").GetBoolean());
+            Assert.DoesNotContain("Exception", body.GetProperty("errorMenssages")[0].GetString());
         }
 
         public static string Unique()

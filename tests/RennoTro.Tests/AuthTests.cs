@@ -18,6 +18,7 @@ namespace RennoTro.Tests
         {
             var client = _api.CreateClient();
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/Permissions")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/ReferenceAgaints/ReferencesPending")).StatusCode);
 
             Assert.Equal(HttpStatusCode.OK, (await _api.Client().GetAsync("api/Permissions")).StatusCode);
 
