@@ -190,7 +190,7 @@ namespace RennoTro.Controllers
         /// the template. An unknown model leaves data unset and still returns 200.
         /// </summary>
         [HttpGet("GetById/{id}")]
-        public async Task<IActionResult> GetEPSById(string model, long id)
+        public async Task<IActionResult> GetById(string model, long id)
         {
             try
             {
