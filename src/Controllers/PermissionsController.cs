@@ -18,9 +18,9 @@ namespace RennoTro.Controllers
         private readonly IPermissionRepository _PermissionRepository;
         public readonly IMapper _mapper;
         public ApiResponse _response;
-        public PermissionsController(IPermissionRepository respository, IMapper mapper)
+        public PermissionsController(IPermissionRepository repository, IMapper mapper)
         {
-            _PermissionRepository = respository;
+            _PermissionRepository = repository;
             _mapper = mapper;
             this._response = new ApiResponse();
         }
