@@ -59,8 +59,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _patientRepository.GetPatientById(Id);
-                _response.data = user;
+                _response.data = await _patientRepository.GetPatientById(Id);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -79,8 +78,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _patientRepository.GetAllPatients(page, rows, searchTerm);
-                _response.data = user;
+                _response.data = await _patientRepository.GetAllPatients(page, rows, searchTerm);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);

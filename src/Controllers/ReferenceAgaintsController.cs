@@ -61,8 +61,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.GetAllReferencePending();
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.GetAllReferencePending();
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -81,8 +80,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.GetReferenceById(Id);
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.GetReferenceById(Id);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -101,8 +99,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.GetAllReference(page, rows, searchTerm);
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.GetAllReference(page, rows, searchTerm);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -123,8 +120,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.ValidateREF(reference);
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.ValidateREF(reference);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -143,8 +139,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.GetAllReferencesReport(filters);
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.GetAllReferencesReport(filters);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
@@ -163,8 +158,7 @@ namespace RennoTro.Controllers
         {
             try
             {
-                var user = await _referenceAgaintsRepository.ExportAllReferencesReport(filters);
-                _response.data = user;
+                _response.data = await _referenceAgaintsRepository.ExportAllReferencesReport(filters);
                 _response.msg = "";
                 _response.statusCode = HttpStatusCode.OK;
                 return Ok(_response);
